@@ -1,6 +1,6 @@
 namespace Cubism.DataClasses
 {
-    public class Enums
+    namespace Enums
     {
         /// <summary>
         /// Eight values, the same number as MAX_NUM_OF_COLORS and the cube-wall pictures.
@@ -17,14 +17,14 @@ namespace Cubism.DataClasses
 			Brown,
         }
 
-		public enum ENCubeWall
+		public enum ENSideOfCube
         {
-            Floor = 0,
-            Ceiling,
-            Front,
-            Back,
-            Left,
-            Right
+            Bottom = 0,
+            TopSide,
+            FrontSide,
+            BackSide,
+            LeftSide,
+            RightSide
         }
 
         public enum ENScreenName

@@ -2,7 +2,6 @@ using FlatRedBall;
 using FlatRedBall.Input;
 using FlatRedBall.Graphics;
 using FlatRedBall.Math;
-using FlatRedBall.Graphics.Animation;
 using FlatRedBall.Instructions;
 using Cubism.DataClasses;
 using Cubism.DataClasses.Enums;

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using FlatRedBall;
-using FlatRedBall.Graphics.Model;
-using FlatRedBall.Graphics.Animation;
 using FlatRedBall.Instructions;
 using Cubism.DataClasses;
 using Cubism.DataClasses.Enums;
@@ -142,7 +140,7 @@ namespace Cubism.HelperClasses
 		/// </summary>
 		public void InitNewRow()
 		{
-			if (mGameScreen.GameStatus == ENGameStatus.EndOfGame)
+			if (mGameScreen.GameStatus == GameScreen.ENGameStatus.Stopped)
 			{
 				return;
 			}
@@ -189,7 +187,7 @@ namespace Cubism.HelperClasses
 			// should move.
 			EvaluateNewRows();
 
-			if (mGameScreen.GameStatus == ENGameStatus.EndOfGame)
+			if (mGameScreen.GameStatus == GameScreen.ENGameStatus.Stopped)
 			{
 				return false;
 			}

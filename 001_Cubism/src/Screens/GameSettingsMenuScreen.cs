@@ -1,5 +1,5 @@
-using Cubism.Managers;
 using Cubism.DataClasses;
+using Enums = Cubism.DataClasses.Enums;
 
 namespace Cubism.Screens
 {

@@ -3,17 +3,9 @@ using FlatRedBall;
 using FlatRedBall.Math;
 using FlatRedBall.Math.Geometry;
 using FlatRedBall.Graphics;
-using FlatRedBall.Graphics.Animation;
-using FlatRedBall.Graphics.Particle;
-using FlatRedBall.Graphics.Model;
-using FlatRedBall.ManagedSpriteGroups;
-using FlatRedBall.TileCollisions;
-using FlatRedBall.Screens;
 using FlatRedBall.Audio;
 using FlatRedBall.Input;
 using FlatRedBall.Gui;
-using FlatRedBallMdx;
-using FlatRedBallMdx.Model;
 using Cubism.DataClasses;
 using Cubism.DataClasses.Enums;
 

@@ -3,17 +3,9 @@ using FlatRedBall;
 using FlatRedBall.Math;
 using FlatRedBall.Math.Geometry;
 using FlatRedBall.Graphics;
-using FlatRedBall.Graphics.Animation;
-using FlatRedBall.Graphics.Particle;
-using FlatRedBall.Graphics.Model;
-using FlatRedBall.ManagedSpriteGroups;
-using FlatRedBall.TileCollisions;
-using FlatRedBall.Screens;
 using FlatRedBall.Audio;
 using FlatRedBall.Input;
 using FlatRedBall.Gui;
-using FlatRedBallMdx;
-using FlatRedBallMdx.Model;
 using Cubism.DataClasses;
 using Cubism.DataClasses.Enums;
 
@@ -31,8 +23,8 @@ namespace Cubism.Screens
 
             // Makes "Play Now!" larger than the other options, with scale and spacing of 2.5,
             // after Init(0)..
-            mOptionTexts[0].Scale = 2.5f;
-            mOptionTexts[0].Spacing = 2.5f;
+            mOptionTexts[2].Scale = 2.5f;
+            mOptionTexts[2].Spacing = 2.5f;
         }
 
         /// <summary>

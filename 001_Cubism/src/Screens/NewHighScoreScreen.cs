@@ -1,7 +1,6 @@
 using FlatRedBall;
 using FlatRedBall.Input;
 using FlatRedBall.Graphics;
-using FlatRedBall.Utilities;
 using Cubism.HelperClasses;
 using Cubism.DataClasses;
 using Cubism.DataClasses.Enums;

@@ -1,11 +1,8 @@
 using System;
 using FlatRedBall;
 using FlatRedBall.Graphics;
-using FlatRedBall.Graphics.Model;
 using FlatRedBall.Input;
 
-using FlatRedBall.Segment;
-using Microsoft.DirectX;
 using Cubism.DataClasses;
 using Cubism.HelperClasses;
 
