@@ -119,9 +119,17 @@ namespace Cubism.Tests
             using (GameHarness game = new GameHarness())
             {
                 game.Press(Keys.Return);
-                game.Wait(INTRO_SECONDS + 1.5);
+                game.Wait(INTRO_SECONDS);
                 GameScreen screen = (GameScreen)game.Screen;
                 CubesManager cubes = Cubes(screen);
+                // Cubes above the chains that exploded at the start settle first.
+                foreach (System.Collections.Generic.List<GameCube> falling in GameHarness.Field<System.Collections.Generic.List<GameCube>[]>(cubes, "mlstFallingCubes"))
+                {
+                    while (falling.Count > 0)
+                    {
+                        game.Wait(0.1);
+                    }
+                }
                 Shooter shooter = GameHarness.Field<Shooter>(screen, "mShooter");
                 GameCube[,,] grid = GameHarness.Field<GameCube[,,]>(cubes, "mGameCubes");
                 int[,] firstFree = GameHarness.Field<int[,]>(cubes, "mFirstAvailableRowIndex");
