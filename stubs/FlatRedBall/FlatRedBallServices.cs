@@ -17,6 +17,7 @@ namespace FlatRedBall
     {
         internal static Form Form;
         private static Bitmap mBackBuffer;
+        private static readonly Dictionary<string, Texture2D> mLoadedTextures = new Dictionary<string, Texture2D>();
 
         public static void InitializeFlatRedBall(Form form)
         {
@@ -61,12 +62,20 @@ namespace FlatRedBall
         }
 
         /// <summary>
-        /// Loads an image file, relative to FileManager.RelativeDirectory; a missing file throws.
+        /// Loads an image file, relative to FileManager.RelativeDirectory, once until it is
+        /// unloaded; a missing file throws.
         /// </summary>
         public static T Load<T>(string file, string contentManagerName)
         {
-            Texture2D texture = new Texture2D();
-            texture.texture = Image.FromFile(Path.Combine(FileManager.RelativeDirectory, file.Replace('\\', '/')));
+            string path = Path.Combine(FileManager.RelativeDirectory, file.Replace('\\', '/'));
+            Texture2D texture;
+            if (mLoadedTextures.TryGetValue(path, out texture))
+            {
+                return (T)(object)texture;
+            }
+            texture = new Texture2D();
+            texture.texture = Image.FromFile(path);
+            mLoadedTextures.Add(path, texture);
             // A sprite is filled with the average colour of its picture.
             using (Bitmap onePixel = new Bitmap(texture.texture, 1, 1))
             {
@@ -78,6 +87,14 @@ namespace FlatRedBall
         public static void Unload<T>(T asset, string contentManagerName)
         {
             Texture2D texture = (Texture2D)(object)asset;
+            foreach (KeyValuePair<string, Texture2D> loaded in mLoadedTextures)
+            {
+                if (loaded.Value == texture)
+                {
+                    mLoadedTextures.Remove(loaded.Key);
+                    break;
+                }
+            }
             if (texture.texture != null)
             {
                 texture.texture.Dispose();
