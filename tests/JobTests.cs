@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -17,7 +18,13 @@ namespace Cubism.Tests
     /// </summary>
     public class JobTests
     {
-        private const double INTRO_SECONDS = 2.2;
+        /// <summary>
+        /// The level intro lasts 2 seconds, a level's end 2.5 and a game's end 3; each wait
+        /// allows half a second more.
+        /// </summary>
+        private const double INTRO_SECONDS = 2.5;
+        private const double LEVEL_END_SECONDS = 3;
+        private const double GAME_END_SECONDS = 3.5;
 
         private static void SaveProgress(ulong lScore, int nLevel)
         {
@@ -41,7 +48,7 @@ namespace Cubism.Tests
         private static void FillColumnBeforeNewRow(GameScreen screen)
         {
             CubesManager cubes = Cubes(screen);
-            NewRow row = GameHarness.Field<System.Collections.Generic.List<NewRow>>(cubes, "mlstNewRows")[0];
+            NewRow row = GameHarness.Field<List<NewRow>>(cubes, "mlstNewRows")[0];
             GameHarness.Field<int[,]>(cubes, "mFirstAvailableRowIndex")[row.nBoardIndex, 0] = GameRepository.ROWS_PER_BOARD;
             GameCube first = row.lstNewRowCubes[0];
             first.SetPosition(first.XPosition, first.YPosition, GameRepository.BOARD_Z[row.nBoardIndex] + 60 + GameRepository.CUBE_LENGTH_SCALE);
@@ -107,7 +114,7 @@ namespace Cubism.Tests
                 }
                 Assert.True(nCubes > 0);
                 // A row is on its way, and the next one is due after the level's interval.
-                Assert.Single(GameHarness.Field<System.Collections.Generic.List<NewRow>>(Cubes(screen), "mlstNewRows"));
+                Assert.Single(GameHarness.Field<List<NewRow>>(Cubes(screen), "mlstNewRows"));
                 Assert.Contains(InstructionManager.Instructions,
                     i => i.TimeToExecute > TimeManager.CurrentTime + GameRepository.TIME_BETWEEN_NEW_ROWS - 5);
             }
@@ -123,7 +130,7 @@ namespace Cubism.Tests
                 GameScreen screen = (GameScreen)game.Screen;
                 CubesManager cubes = Cubes(screen);
                 // Cubes above the chains that exploded at the start settle first.
-                foreach (System.Collections.Generic.List<GameCube> falling in GameHarness.Field<System.Collections.Generic.List<GameCube>[]>(cubes, "mlstFallingCubes"))
+                foreach (List<GameCube> falling in GameHarness.Field<List<GameCube>[]>(cubes, "mlstFallingCubes"))
                 {
                     while (falling.Count > 0)
                     {
@@ -158,7 +165,7 @@ namespace Cubism.Tests
                 game.Press(Keys.Return, Keys.Return);
                 game.Wait(INTRO_SECONDS);
                 GameScreen screen = (GameScreen)game.Screen;
-                GameCube coming = GameHarness.Field<System.Collections.Generic.List<NewRow>>(Cubes(screen), "mlstNewRows")[0].lstNewRowCubes[0];
+                GameCube coming = GameHarness.Field<List<NewRow>>(Cubes(screen), "mlstNewRows")[0].lstNewRowCubes[0];
                 double nextRowAt = InstructionManager.Instructions[0].TimeToExecute;
 
                 game.Press(Keys.P);
@@ -172,7 +179,7 @@ namespace Cubism.Tests
                 Assert.True(InstructionManager.Instructions[0].TimeToExecute >= nextRowAt + 0.5);
 
                 game.Press(Keys.Q);
-                game.Wait(3.2);
+                game.Wait(GAME_END_SECONDS);
                 Assert.IsType<MainMenuScreen>(game.Screen);
                 ulong lScore = 0;
                 int nLevel = 0;
@@ -211,13 +218,13 @@ namespace Cubism.Tests
                 FieldInfo count = typeof(CubesManager).GetField("mNumOfCubesOnBoards", BindingFlags.Instance | BindingFlags.NonPublic);
 
                 count.SetValue(Cubes(screen), 0);
-                game.Wait(2.7);
+                game.Wait(LEVEL_END_SECONDS);
                 Assert.Same(screen, game.Screen);
                 Assert.Equal(3, LevelsManager.CurrentLevel);
 
                 game.Wait(INTRO_SECONDS);
                 count.SetValue(Cubes(screen), 0);
-                game.Wait(2.7);
+                game.Wait(LEVEL_END_SECONDS);
                 Assert.IsType<DemoEndedMenuScreen>(game.Screen);
             }
         }
@@ -233,7 +240,7 @@ namespace Cubism.Tests
                 game.Frame();
                 Assert.Equal(GameScreen.ENGameStatus.Stopped, ((GameScreen)game.Screen).GameStatus);
 
-                game.Wait(3.2);
+                game.Wait(GAME_END_SECONDS);
                 Assert.IsType<NewHighScoreScreen>(game.Screen);
                 game.Type("ANN");
                 game.Press(Keys.Return);
@@ -247,7 +254,7 @@ namespace Cubism.Tests
                 game.Press(Keys.Return, Keys.Return);
                 game.Wait(INTRO_SECONDS);
                 FillColumnBeforeNewRow((GameScreen)game.Screen);
-                game.Wait(3.3);
+                game.Wait(GAME_END_SECONDS);
                 Assert.IsType<MainMenuScreen>(game.Screen);
             }
         }
