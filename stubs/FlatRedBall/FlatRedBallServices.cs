@@ -1,6 +1,7 @@
 // Stand-in for the FlatRedBall engine (Managed DirectX): not the engine, only the members Cubism
 // calls. Update moves what the game placed and runs its timed calls; Draw paints flat quads and
 // text with GDI+, with no lighting and no texture mapping.
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -128,8 +129,7 @@ namespace FlatRedBall
             {
                 graphics.Clear(Color.Black);
 
-                List<KeyValuePair<float, PointF[]>> quads = new List<KeyValuePair<float, PointF[]>>();
-                List<Color> colors = new List<Color>();
+                List<Tuple<float, PointF[], Color>> quads = new List<Tuple<float, PointF[], Color>>();
                 foreach (Sprite sprite in SpriteManager.Sprites)
                 {
                     if (!sprite.Visible || sprite.Texture == null)
@@ -140,21 +140,15 @@ namespace FlatRedBall
                     PointF[] corners = ProjectCorners(sprite, camera, view, out depth);
                     if (corners != null)
                     {
-                        quads.Add(new KeyValuePair<float, PointF[]>(depth, corners));
-                        colors.Add(Color.FromArgb(ToByte(sprite.Alpha), sprite.Texture.Color));
+                        quads.Add(Tuple.Create(depth, corners, Color.FromArgb(ToByte(sprite.Alpha), sprite.Texture.Color)));
                     }
                 }
-                int[] order = new int[quads.Count];
-                for (int i = 0; i < order.Length; i++)
+                quads.Sort((a, b) => b.Item1.CompareTo(a.Item1));
+                foreach (Tuple<float, PointF[], Color> quad in quads)
                 {
-                    order[i] = i;
-                }
-                System.Array.Sort(order, (a, b) => quads[b].Key.CompareTo(quads[a].Key));
-                foreach (int i in order)
-                {
-                    using (SolidBrush brush = new SolidBrush(colors[i]))
+                    using (SolidBrush brush = new SolidBrush(quad.Item3))
                     {
-                        graphics.FillPolygon(brush, quads[i].Value);
+                        graphics.FillPolygon(brush, quad.Item2);
                     }
                 }
 
