@@ -208,6 +208,18 @@ namespace Cubism.Tests
         }
 
         [Fact]
+        public void ResumingALevelAboveTheDemosLastEndsTheDemo()
+        {
+            using (GameHarness game = new GameHarness(() => SaveProgress(1000, 4)))
+            {
+                game.Press(Keys.Return, Keys.Return);
+                Assert.IsType<DemoEndedMenuScreen>(game.Screen);
+                game.Press(Keys.Escape);
+                Assert.IsType<MainMenuScreen>(game.Screen);
+            }
+        }
+
+        [Fact]
         public void EmptiedBoardsStartTheNextLevelUntilTheDemoEnds()
         {
             using (GameHarness game = new GameHarness(() => SaveProgress(0, 2)))

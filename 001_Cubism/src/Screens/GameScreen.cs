@@ -459,7 +459,9 @@ namespace Cubism.Screens
 
 		public override void Destroy()
 		{
-			ClearScreen();
+			// Init builds nothing for a level above the demo's last, so there is nothing to clear.
+			if (mShooter != null)
+				ClearScreen();
 			base.Destroy ();
 		}
 
