@@ -154,6 +154,14 @@ namespace Cubism.Tests
                 Assert.Null(grid[b, r, c]);
                 Assert.Null(grid[b, r + 1, c]);
                 Assert.NotEqual("Score:\n0", ScoreText(screen));
+
+                // A cube still falling when its column fills explodes and leaves the boards' count.
+                int nOnBoards = (int)count.GetValue(cubes);
+                firstFree[b, c] = GameRepository.ROWS_PER_BOARD;
+                GameHarness.Field<List<GameCube>[]>(cubes, "mlstFallingCubes")[b].Add(new GameCube(b, 0, c, shooter.Color, false));
+                count.SetValue(cubes, nOnBoards + 1);
+                game.Frame();
+                Assert.Equal(nOnBoards, (int)count.GetValue(cubes));
             }
         }
 

@@ -376,6 +376,9 @@ namespace Cubism.HelperClasses
 				if (nRowIndex >= GameRepository.ROWS_PER_BOARD)
 				{
 					eachCube.Explode();
+					// A falling cube was counted on its board; a shot cube not yet.
+					if (bFallingCubes)
+						--mNumOfCubesOnBoards;
 					lstToCheck.RemoveAt(i);
 				}
 					//evaluate if a Cube got to its place
