@@ -194,6 +194,15 @@ namespace Cubism.Tests
                 Assert.True(new DataReaderWriter().ReadGameProgress(ref lScore, ref nLevel));
                 Assert.Equal(120UL, lScore);
                 Assert.Equal(1, nLevel);
+
+                // Q while the level-complete message shows ends the game before the next level.
+                game.Press(Keys.Return, Keys.Return);
+                game.Wait(INTRO_SECONDS);
+                typeof(CubesManager).GetField("mNumOfCubesOnBoards", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Cubes((GameScreen)game.Screen), 0);
+                game.Frame();
+                game.Press(Keys.Q);
+                game.Wait(GAME_END_SECONDS);
+                Assert.IsType<MainMenuScreen>(game.Screen);
             }
         }
 

@@ -276,6 +276,8 @@ namespace Cubism.Screens
 
 
 			msprLevelFrame.RotationX = mtxtLevel.RotationX = SpriteManager.Camera.RotationX;
+
+			UpdateLevelPosition();
 		}
 
 		private void ShowMainMessage(string strText, bool bPlayMusic)
@@ -352,9 +354,9 @@ namespace Cubism.Screens
 			if (InputManager.Keyboard.KeyReleased(Key.P) ||
 				InputManager.Keyboard.KeyReleased(Key.Escape))
 			{
-				// Pause is ignored during the intro and outro, so the timed instruction that ends
-				// them keeps running.
-				if (mGameStatus != ENGameStatus.AwaitingStart)
+				// Pause is ignored during the intro and outro and after the game has ended, so the
+				// timed instruction that ends them keeps running.
+				if (mGameStatus != ENGameStatus.AwaitingStart && mGameStatus != ENGameStatus.Stopped)
 				{
 					if (mGameStatus == ENGameStatus.Paused)
 						PauseGame(false);
@@ -428,6 +430,9 @@ namespace Cubism.Screens
 
 		private void InitNewLevel()
 		{
+			// A game ended during the level-complete message keeps its scheduled end.
+			if (mGameStatus == ENGameStatus.Stopped)
+				return;
 			// The old level's sprites are removed before Init builds the next level's sprites.
 			ClearScreen();
 			if (LevelsManager.CurrentLevel >= 3)
