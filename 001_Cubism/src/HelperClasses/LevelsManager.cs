@@ -25,7 +25,7 @@ namespace Cubism.HelperClasses
             // The repository is updated first so that GameRepository holds this level's sizes and
             // counts.
             DataClasses.GameRepository.UpdateRepositoryWithNewLevelSettings(CurrentLevelSettings);
-            ColorsRandomizer.Init(CurrentLevelSettings.Colors);
+            ColorsRandomizer.Init(DataClasses.GameRepository.NUM_OF_COLORS);
         }
 
         /// <summary>

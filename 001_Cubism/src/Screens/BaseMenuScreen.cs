@@ -123,6 +123,8 @@ namespace Cubism.Screens
 		{
 			mCurrentIndex = 0;
 			DeleteGraphics();
+			msprMenuBackground = SpriteManager.AddSprite(GameRepository.TEXTURE_MENU_BACKGROUND);
+			SharedFunctions.SetBackground(msprMenuBackground, false);
 			Init(0);
 		}
 
