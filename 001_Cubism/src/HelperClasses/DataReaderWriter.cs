@@ -25,25 +25,27 @@ namespace Cubism.HelperClasses
                     return GetDefaultHighScores();
                 }
 
-                FileStream fsHighScores = File.OpenRead(sFileName);
-                BinaryReader brHighScores = new BinaryReader(fsHighScores);
-
-                // Each of the 10 records is a length-prefixed string, a UInt64 score and an Int32
-                // level. A short or corrupt file drops into the catch and the whole table falls
-                // back to defaults, so 10 entries are always returned..
-                for (int i = 0; i < 10; ++i)
+                using (FileStream fsHighScores = File.OpenRead(sFileName))
                 {
-                    hsHighScores[i] = new HighScore();
-                    hsHighScores[i].sPlayerName = brHighScores.ReadString();
-                    hsHighScores[i].lScore = brHighScores.ReadUInt64();
-                    hsHighScores[i].nLevel = brHighScores.ReadInt32();
+                    BinaryReader brHighScores = new BinaryReader(fsHighScores);
+
+                    // Each of the 10 records is a length-prefixed string, a UInt64 score and an Int32
+                    // level. A short or corrupt file drops into the catch and the whole table falls
+                    // back to defaults, so 10 entries are always returned..
+                    for (int i = 0; i < 10; ++i)
+                    {
+                        hsHighScores[i] = new HighScore();
+                        hsHighScores[i].sPlayerName = brHighScores.ReadString();
+                        hsHighScores[i].lScore = brHighScores.ReadUInt64();
+                        hsHighScores[i].nLevel = brHighScores.ReadInt32();
+                    }
+
+                    brHighScores.Close();
+
+                    fsHighScores.Close();
+
+                    return hsHighScores;
                 }
-
-                brHighScores.Close();
-
-                fsHighScores.Close();
-
-                return hsHighScores;
             }
             catch (Exception)
             {
@@ -110,17 +112,19 @@ namespace Cubism.HelperClasses
                     return false;
                 }
 
-                FileStream fsGameProgress = File.OpenRead(sFileName);
-                BinaryReader brGameProgress = new BinaryReader(fsGameProgress);
+                using (FileStream fsGameProgress = File.OpenRead(sFileName))
+                {
+                    BinaryReader brGameProgress = new BinaryReader(fsGameProgress);
 
-                lScore = brGameProgress.ReadUInt64();
-                nLevel = brGameProgress.ReadInt32();
+                    lScore = brGameProgress.ReadUInt64();
+                    nLevel = brGameProgress.ReadInt32();
 
-                brGameProgress.Close();
+                    brGameProgress.Close();
 
-                fsGameProgress.Close();
+                    fsGameProgress.Close();
 
-                return true;
+                    return true;
+                }
             }
             catch (Exception)
             {
@@ -176,22 +180,24 @@ namespace Cubism.HelperClasses
                     return false;
                 }
 
-                FileStream fsGameSettings = File.OpenRead(sFileName);
-                BinaryReader brGameSettings = new BinaryReader(fsGameSettings);
+                using (FileStream fsGameSettings = File.OpenRead(sFileName))
+                {
+                    BinaryReader brGameSettings = new BinaryReader(fsGameSettings);
 
-                // The layout is bool, double, double, bool, matching WriteGameSettings. A float
-                // widened to double and narrowed back is unchanged, so the speed presets still
-                // compare equal after a reload..
-                GameSettings.FULL_SCREEN_MODE = brGameSettings.ReadBoolean();
-                GameSettings.KEYBOARD_SPEED = (float)brGameSettings.ReadDouble();
-                GameSettings.MOUSE_SPEED = (float)brGameSettings.ReadDouble();
-                GameSettings.IN_GAME_MUSIC = brGameSettings.ReadBoolean();
+                    // The layout is bool, double, double, bool, matching WriteGameSettings. A float
+                    // widened to double and narrowed back is unchanged, so the speed presets still
+                    // compare equal after a reload..
+                    GameSettings.FULL_SCREEN_MODE = brGameSettings.ReadBoolean();
+                    GameSettings.KEYBOARD_SPEED = (float)brGameSettings.ReadDouble();
+                    GameSettings.MOUSE_SPEED = (float)brGameSettings.ReadDouble();
+                    GameSettings.IN_GAME_MUSIC = brGameSettings.ReadBoolean();
 
-                brGameSettings.Close();
+                    brGameSettings.Close();
 
-                fsGameSettings.Close();
+                    fsGameSettings.Close();
 
-                return true;
+                    return true;
+                }
             }
             catch (Exception)
             {
