@@ -140,7 +140,7 @@ namespace Cubism.DataClasses
 			// Half-height of the cube. Bomb cubes are twice as tall. The center is raised by this
 			// amount so the bottom rests on the board plane. For example, with board Y 10 a normal
 			// cube has its center at 12, its bottom at 10.01 and its top at 14.
-			float nCubeAddition = mBombCube ? 4.0f : 2.0f;
+			float nCubeAddition = mBombCube ? 2 * GameRepository.CUBE_HEIGHT_SCALE : GameRepository.CUBE_HEIGHT_SCALE;
 
 			if (pbPositionByRowCol)
 			{
@@ -148,10 +148,10 @@ namespace Cubism.DataClasses
 				// Row 0 lies nearest BOARD_Z + 60, and each later row is two CUBE_LENGTH_SCALE
 				// lower in Z. With a scale of 2, row 0 is at BOARD_Z + 58 and row 1 at BOARD_Z +
 				// 54. This must match mRowIndexToZ in CubesManager.
-				mCubeCenter.Z = GameRepository.BOARD_Z[this.mBoardIndex] + 60.0f - (this.mRow * 2 + 1) * GameRepository.CUBE_LENGTH_SCALE;
+				mCubeCenter.Z = GameRepository.BOARD_Z[this.mBoardIndex] + GameRepository.BOARD_LENGTH_SCALE - (this.mRow * 2 + 1) * GameRepository.CUBE_LENGTH_SCALE;
 				// Columns start at X = -40. With a width scale of 4, col 0 is centered at -36 and
 				// col 1 at -28.
-				mCubeCenter.X = -40.0f + (this.mCol * 2 + 1) * GameRepository.CUBE_WIDTH_SCALE;
+				mCubeCenter.X = -GameRepository.BOARD_WIDTH_SCALE + (this.mCol * 2 + 1) * GameRepository.CUBE_WIDTH_SCALE;
 			}
 
 			// The 0.01 lift keeps the bottom face off the board's plane.
@@ -332,7 +332,7 @@ namespace Cubism.DataClasses
 				SoundEffectsManager.PlaySoundEffect(ENSoundEffect.Explosion);
 			}
 
-			float nVelocity = 50f;
+			float nVelocity = GameRepository.EXPLODING_CUBE_VELOCITY;
 
 			mCubeWalls[(int)ENSideOfCube.RightSide].XVelocity = nVelocity;
 			mCubeWalls[(int)ENSideOfCube.RightSide].YVelocity = nVelocity;

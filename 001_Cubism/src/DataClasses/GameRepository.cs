@@ -214,7 +214,7 @@ namespace Cubism.DataClasses
 
         public static void LoadTextures()
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < MAX_NUM_OF_BOARDS; i++)
             {
                 TEXTURE_BOARDS[i] = FlatRedBallServices.Load<Texture2D>(BOARD_PICS[i], "Global");
             }
@@ -254,7 +254,7 @@ namespace Cubism.DataClasses
 
         public static void UnloadTextures()
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < MAX_NUM_OF_BOARDS; i++)
 			{
 				if (TEXTURE_BOARDS[i].texture != null )
 				{

@@ -36,7 +36,7 @@ namespace Cubism.DataClasses
 			for (int i = 0; i < GameRepository.COLS_PER_BOARD; ++i)
 			{
 				// Same column centering as GameCube, but using SHOOTER_WIDTH_SCALE.
-				mXCols[i] = -40.0f + (i * 2 + 1) * GameRepository.SHOOTER_WIDTH_SCALE;
+				mXCols[i] = -GameRepository.BOARD_WIDTH_SCALE + (i * 2 + 1) * GameRepository.SHOOTER_WIDTH_SCALE;
 			}
 
 			//General initializations
@@ -44,7 +44,7 @@ namespace Cubism.DataClasses
 			msprPath = SpriteManager.AddZBufferedSprite(GameRepository.TEXTURE_SHOOTER_PATHS[(int)mColor]);
 
 			// With 8 columns, the scale is 40 / 8 - 0.5 = 4.5.
-			msprPath.ScaleX = (40.0f / GameRepository.COLS_PER_BOARD) - 0.5f;
+			msprPath.ScaleX = (GameRepository.BOARD_WIDTH_SCALE / GameRepository.COLS_PER_BOARD) - 0.5f;
 			msprPath.ScaleY = 58.0f;
 			// Z is taken from board 0 only. Boards are told apart by Y.
 			msprPath.Z = GameRepository.BOARD_Z[0] - 1.0f;

@@ -16,7 +16,7 @@ namespace Cubism.HelperClasses
         /// <summary>
         /// Indexed by the colour's enum value, so it holds counts for values 0 to 7.
         /// </summary>
-        private static int[] mColorsCount = new int[8];
+        private static int[] mColorsCount = new int[GameRepository.MAX_NUM_OF_COLORS];
         private static List<ENColor> mExistingColors = new List<ENColor>();
 
         /// <summary>

@@ -111,7 +111,7 @@ namespace Cubism.HelperClasses
 				{
 					// Must match GameCube.PositionCube. Moving cubes land when they pass these Z
 					// values.
-					mRowIndexToZ[i, j] = GameRepository.BOARD_Z[i] + 60.0f - (j * 2 + 1) * GameRepository.CUBE_LENGTH_SCALE;
+					mRowIndexToZ[i, j] = GameRepository.BOARD_Z[i] + GameRepository.BOARD_LENGTH_SCALE - (j * 2 + 1) * GameRepository.CUBE_LENGTH_SCALE;
 				}
 			}
 
@@ -154,13 +154,13 @@ namespace Cubism.HelperClasses
 				ENColor color = ColorsRandomizer.GetRandomColorFromExisting();
 				// The row starts at NEW_ROW_Z and moves toward lower Z at 80 units per second.
 				GameCube cube = new GameCube(
-					-40.0f + ((i * 2 + 1) * GameRepository.CUBE_WIDTH_SCALE),
-					GameRepository.BOARD_Y[mNextBoardIndexForNewRow] + 2.0f,
+					-GameRepository.BOARD_WIDTH_SCALE + ((i * 2 + 1) * GameRepository.CUBE_WIDTH_SCALE),
+					GameRepository.BOARD_Y[mNextBoardIndexForNewRow] + GameRepository.CUBE_HEIGHT_SCALE,
 					GameRepository.NEW_ROW_Z,
 					color, false);
 
 				//cube now moves towards its board
-				cube.MoveOnZAxis(-80, 0);
+				cube.MoveOnZAxis(-GameRepository.NEW_ROW_CUBE_VELOCITY, 0);
 				newRow.lstNewRowCubes.Add(cube);
 			}
 
@@ -214,7 +214,7 @@ namespace Cubism.HelperClasses
 			for (int i = mlstNewRows.Count - 1; i >= 0; --i)
 			{
 				//if the board indicated has reached its row position
-				if (mlstNewRows[i].lstNewRowCubes[0].ZPosition <= GameRepository.BOARD_Z[mlstNewRows[i].nBoardIndex] + 60.0f + GameRepository.CUBE_LENGTH_SCALE)
+				if (mlstNewRows[i].lstNewRowCubes[0].ZPosition <= GameRepository.BOARD_Z[mlstNewRows[i].nBoardIndex] + GameRepository.BOARD_LENGTH_SCALE + GameRepository.CUBE_LENGTH_SCALE)
 				{
 					int nBoardIndex = mlstNewRows[i].nBoardIndex;
 					NewRow row = mlstNewRows[i];
@@ -258,7 +258,7 @@ namespace Cubism.HelperClasses
 								mGameCubes[nBoardIndex, j, k].SetPosition(nBoardIndex, j, k, false);
 								// The whole board slides back one row at 20 units per second.
 								mGameCubes[nBoardIndex, j, k].MoveOnZAxis(
-									-20.0f, 0.0f);
+									-GameRepository.FALLING_CUBE_VELOCITY, 0.0f);
 							}
 						}
 					}
@@ -273,14 +273,14 @@ namespace Cubism.HelperClasses
 						GameCube cube = mGameCubes[nBoardIndex, 0, k];
 
 						//set its position so it will be in its initial position
-						cube.SetPosition(cube.XPosition, cube.YPosition, GameRepository.BOARD_Z[nBoardIndex] + 60.0f + GameRepository.CUBE_LENGTH_SCALE);
+						cube.SetPosition(cube.XPosition, cube.YPosition, GameRepository.BOARD_Z[nBoardIndex] + GameRepository.BOARD_LENGTH_SCALE + GameRepository.CUBE_LENGTH_SCALE);
 
 						//actually put this cube in its position on the board
 						cube.SetPosition(nBoardIndex, 0, k, false);
 
 						//start this cube "falling"
 						cube.MoveOnZAxis(
-							-20.0f, 0.0f);
+							-GameRepository.FALLING_CUBE_VELOCITY, 0.0f);
 					}
 
 					// These cubes are now owned by mGameCubes.
@@ -466,7 +466,7 @@ namespace Cubism.HelperClasses
 			//only check if the chain is worth checking in the first place
 			//(alse for all new rows cubes are being explosded every few seconds, because the cubes fall immediately when they reach their
 			//final position)
-			if (htChains.Count >= 5 && mbScoreOpenToAdditions && !bIrrelevantColor)
+			if (htChains.Count >= GameRepository.CUBES_NEEDED_FOR_BOMB_CUBE && mbScoreOpenToAdditions && !bIrrelevantColor)
 			{
 				colorCounter = new int[GameRepository.NUM_OF_COLORS];
 
@@ -476,7 +476,7 @@ namespace Cubism.HelperClasses
 
 					colorCounter[(int)eachCube.Color]++;
 
-					if (colorCounter[(int)eachCube.Color] >= 5)
+					if (colorCounter[(int)eachCube.Color] >= GameRepository.CUBES_NEEDED_FOR_BOMB_CUBE)
 					{
 						bIsBombColor = true;
 						break;
@@ -541,7 +541,7 @@ namespace Cubism.HelperClasses
 						mGameCubes[pnBoardIndex, i, nCol] = null;
 
 						//start the falling cube movement
-						cube.MoveOnZAxis(20.0f, 0);
+						cube.MoveOnZAxis(GameRepository.FALLING_CUBE_VELOCITY, 0);
 					}
 				}
 			}
@@ -610,7 +610,7 @@ namespace Cubism.HelperClasses
 				GameCube cube = new GameCube(pBoardIndex, GameRepository.ROWS_PER_BOARD - 1, pCol, pColor, pBombCube);
 
 				//Start movement of the cube
-				cube.MoveOnZAxis(100.0f, 200.0f);
+				cube.MoveOnZAxis(GameRepository.SHOT_CUBE_VELOCITY, GameRepository.SHOT_CUBE_ACCELERATION);
 
 				//Add the cube to the shot cubes' array
 				mlstShotCubes.Add(cube);

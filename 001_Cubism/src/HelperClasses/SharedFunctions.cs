@@ -21,7 +21,7 @@ namespace Cubism.HelperClasses
             SpriteManager.Camera.X = SpriteManager.Camera.Y = SpriteManager.Camera.RotationX = SpriteManager.Camera.RotationY =
                 SpriteManager.Camera.RotationZ = 0;
 
-            SpriteManager.Camera.Z = -40;
+            SpriteManager.Camera.Z = GameRepository.CAMERA_DEFAULT_DEPTH;
         }
 
         public static void SetBackground(Sprite psprBackground, bool bStretchBasedOnHeight)

@@ -46,7 +46,7 @@ namespace Cubism.Screens
 		private Text						mtxtLevel;
 		private Sprite						msprLevelFrame;
 
-		private Sprite[]					msprBoard = new Sprite[4];
+		private Sprite[]					msprBoard = new Sprite[GameRepository.MAX_NUM_OF_BOARDS];
 		private Sprite[]					msprBoardColumnWalls = new Sprite[4];
 		private Sprite[]					msprBoardWalls = new Sprite[3];
 		private Sprite[,]					msprgGameBackground = new Sprite[10, 10];
@@ -77,7 +77,7 @@ namespace Cubism.Screens
 		/// </summary>
 		private void Init(int pLevel)
 		{
-			if (pLevel > 3)
+			if (pLevel > GameRepository.LAST_LEVEL_FOR_DEMO)
 			{
 				mMainCoordinator.SwitchScreen(ENScreenName.DemoEndedMenuScreen);
 				return;
@@ -90,11 +90,11 @@ namespace Cubism.Screens
 
 			// The camera must be placed and tilted before InitBackground, which measures the
 			// visible edges, and before the HUD objects copy Camera.RotationX.
-			SpriteManager.Camera.Z = -40;
+			SpriteManager.Camera.Z = GameRepository.CAMERA_GAME_DEPTH;
 			SpriteManager.Camera.CameraCullMode = CameraCullMode.None;
 			SpriteManager.OrderedSortType = SortType.DistanceFromCamera;
 
-			SpriteManager.Camera.RotationX = SharedFunctions.ConvertDegreesToRadians(15);
+			SpriteManager.Camera.RotationX = SharedFunctions.ConvertDegreesToRadians(GameRepository.CAMERA_GAME_ROTATION_X);
 			SpriteManager.Camera.Y = GameRepository.CAMERA_GAME_START_POSITION;
 
 			InitBackground();
@@ -123,8 +123,8 @@ namespace Cubism.Screens
 			for (int i = 0; i < GameRepository.NUM_OF_BOARDS; i++)
 			{
 				msprBoard[i] = SpriteManager.AddSprite(GameRepository.TEXTURE_BOARDS[i]);
-				msprBoard[i].ScaleX = 40;
-				msprBoard[i].ScaleY = 60;
+				msprBoard[i].ScaleX = GameRepository.BOARD_WIDTH_SCALE;
+				msprBoard[i].ScaleY = GameRepository.BOARD_LENGTH_SCALE;
 				msprBoard[i].Y = GameRepository.BOARD_Y[i];
 				msprBoard[i].Z = GameRepository.BOARD_Z[i];
 				// The 90 degree X rotation lays the board flat. With half-size scales it covers 80
@@ -148,19 +148,19 @@ namespace Cubism.Screens
 					switch(i)
 					{
 						case 0:
-							msprBoardWalls[i].ScaleX = 40;
-							msprBoardWalls[i].Z = GameRepository.BOARD_Z[0] + 60 + 0.5f;
+							msprBoardWalls[i].ScaleX = GameRepository.BOARD_WIDTH_SCALE;
+							msprBoardWalls[i].Z = GameRepository.BOARD_Z[0] + GameRepository.BOARD_LENGTH_SCALE + 0.5f;
 							break;
 						case 1:
-							msprBoardWalls[i].ScaleX = 60;
+							msprBoardWalls[i].ScaleX = GameRepository.BOARD_LENGTH_SCALE;
 							msprBoardWalls[i].Z = GameRepository.BOARD_Z[0];
-							msprBoardWalls[i].X = -40;
+							msprBoardWalls[i].X = -GameRepository.BOARD_WIDTH_SCALE;
 							msprBoardWalls[i].RotationY = SharedFunctions.ConvertDegreesToRadians(90);
 							break;
 						case 2:
-							msprBoardWalls[i].ScaleX = 60;
+							msprBoardWalls[i].ScaleX = GameRepository.BOARD_LENGTH_SCALE;
 							msprBoardWalls[i].Z = GameRepository.BOARD_Z[0];
-							msprBoardWalls[i].X = 40;
+							msprBoardWalls[i].X = GameRepository.BOARD_WIDTH_SCALE;
 							msprBoardWalls[i].RotationY = SharedFunctions.ConvertDegreesToRadians(90);
 							break;
 					}
@@ -179,19 +179,19 @@ namespace Cubism.Screens
 					{
 						case 0:
 							msprBoardColumnWalls[i].X = 39.5f;
-							msprBoardColumnWalls[i].Z = GameRepository.BOARD_Z[0] + 60;
+							msprBoardColumnWalls[i].Z = GameRepository.BOARD_Z[0] + GameRepository.BOARD_LENGTH_SCALE;
 							break;
 						case 1:
 							msprBoardColumnWalls[i].X = 39.5f;
-							msprBoardColumnWalls[i].Z = GameRepository.BOARD_Z[0] - 60;
+							msprBoardColumnWalls[i].Z = GameRepository.BOARD_Z[0] - GameRepository.BOARD_LENGTH_SCALE;
 							break;
 						case 2:
 							msprBoardColumnWalls[i].X = -39.5f;
-							msprBoardColumnWalls[i].Z = GameRepository.BOARD_Z[0] + 60;
+							msprBoardColumnWalls[i].Z = GameRepository.BOARD_Z[0] + GameRepository.BOARD_LENGTH_SCALE;
 							break;
 						case 3:
 							msprBoardColumnWalls[i].X = -39.5f;
-							msprBoardColumnWalls[i].Z = GameRepository.BOARD_Z[0] - 60;
+							msprBoardColumnWalls[i].Z = GameRepository.BOARD_Z[0] - GameRepository.BOARD_LENGTH_SCALE;
 							break;
 					}
 				}
@@ -294,7 +294,7 @@ namespace Cubism.Screens
 			mtxtMainMessage.X = msprMessageFrame.X = fX;
 			// The camera sits 40 units in front of z = 0 and is tilted, so the Y is shifted by
 			// tan(tilt) * -40. At 15 degrees that is about -10.7.
-			mtxtMainMessage.Y = msprMessageFrame.Y = fY + (float)Math.Tan(SpriteManager.Camera.RotationX) * -40;
+			mtxtMainMessage.Y = msprMessageFrame.Y = fY + (float)Math.Tan(SpriteManager.Camera.RotationX) * GameRepository.CAMERA_GAME_DEPTH;
 			mtxtMainMessage.Z = fZ;
 			// One unit farther from the camera than the text, so the frame sorts behind it.
 			msprMessageFrame.Z = mtxtMainMessage.Z + 1;
@@ -318,7 +318,7 @@ namespace Cubism.Screens
 			float fX = SpriteManager.Camera.X - SpriteManager.Camera.RelativeXEdgeAt(0) + msprScoreFrame.ScaleX;
 			float fY = SpriteManager.Camera.Y + SpriteManager.Camera.RelativeYEdgeAt(0) - msprScoreFrame.ScaleY;
 
-			fY += (float)Math.Tan(SpriteManager.Camera.RotationX) * -40;
+			fY += (float)Math.Tan(SpriteManager.Camera.RotationX) * GameRepository.CAMERA_GAME_DEPTH;
 
 			mtxtScore.X = msprScoreFrame.X = fX;
 			mtxtScore.Y = msprScoreFrame.Y = fY;
@@ -331,7 +331,7 @@ namespace Cubism.Screens
 			float fX = SpriteManager.Camera.X + SpriteManager.Camera.RelativeXEdgeAt(0) - msprScoreFrame.ScaleX;
 			float fY = SpriteManager.Camera.Y + SpriteManager.Camera.RelativeYEdgeAt(0) - msprScoreFrame.ScaleY;
 
-			fY += (float)Math.Tan(SpriteManager.Camera.RotationX) * -40;
+			fY += (float)Math.Tan(SpriteManager.Camera.RotationX) * GameRepository.CAMERA_GAME_DEPTH;
 
 			mtxtLevel.X = msprLevelFrame.X = fX;
 			mtxtLevel.Y = msprLevelFrame.Y = fY;
@@ -435,7 +435,7 @@ namespace Cubism.Screens
 				return;
 			// The old level's sprites are removed before Init builds the next level's sprites.
 			ClearScreen();
-			if (LevelsManager.CurrentLevel >= 3)
+			if (LevelsManager.CurrentLevel >= GameRepository.LAST_LEVEL_FOR_DEMO)
 			{
 				mMainCoordinator.SwitchScreen(ENScreenName.DemoEndedMenuScreen);
 				return;
@@ -547,8 +547,8 @@ namespace Cubism.Screens
 
 			// The limit is checked before the step, so the camera can overshoot ±60 by one mouse
 			// step.
-			if (nXChange > 0 && SpriteManager.Camera.X < 60 ||
-				nXChange < 0 && SpriteManager.Camera.X > -60)
+			if (nXChange > 0 && SpriteManager.Camera.X < GameRepository.CAMERA_RIGHT_LIMIT ||
+				nXChange < 0 && SpriteManager.Camera.X > GameRepository.CAMERA_LEFT_LIMIT)
 				SpriteManager.Camera.X += nXChange * GameSettings.MOUSE_SPEED;
 
 			if (nYChange < 0 && SpriteManager.Camera.Y < GameRepository.CAMERA_TOP_LIMIT ||
@@ -560,17 +560,17 @@ namespace Cubism.Screens
 		{
 			if (InputManager.Keyboard.KeyDown(Key.RightArrow))
 				if (SpriteManager.Camera.X + GameSettings.KEYBOARD_SPEED * TimeManager.SecondDifference <
-					60)
+					GameRepository.CAMERA_RIGHT_LIMIT)
 					SpriteManager.Camera.X += GameSettings.KEYBOARD_SPEED * TimeManager.SecondDifference;
 				else
-					SpriteManager.Camera.X = 60;
+					SpriteManager.Camera.X = GameRepository.CAMERA_RIGHT_LIMIT;
 
 			if (InputManager.Keyboard.KeyDown(Key.LeftArrow))
 				if (SpriteManager.Camera.X - GameSettings.KEYBOARD_SPEED * TimeManager.SecondDifference >
-					-60)
+					GameRepository.CAMERA_LEFT_LIMIT)
 					SpriteManager.Camera.X -= GameSettings.KEYBOARD_SPEED * TimeManager.SecondDifference;
 				else
-					SpriteManager.Camera.X = -60;
+					SpriteManager.Camera.X = GameRepository.CAMERA_LEFT_LIMIT;
 			
 			if (InputManager.Keyboard.KeyDown(Key.UpArrow))
 				if (SpriteManager.Camera.Y + GameSettings.KEYBOARD_SPEED * TimeManager.SecondDifference <
