@@ -367,7 +367,7 @@ namespace Cubism
         /// </summary>
         public void CheckHighScoreAndEndGame(HighScore pPotentialHighScore)
         {
-            for (int i = 0; i < 10; ++i)
+            for (int i = 0; i < GameRepository.TOTAL_HIGH_SCORES; ++i)
             {
                 if (pPotentialHighScore.nLevel > mhsHighScores[i].nLevel || (pPotentialHighScore.nLevel == mhsHighScores[i].nLevel && pPotentialHighScore.lScore > mhsHighScores[i].lScore))
                 {
@@ -407,7 +407,7 @@ namespace Cubism
         /// </summary>
         public void UserHasUpdatedHighScore(HighScore hsrNewHighScore, int nHighScoreIndex)
         {
-            for (int i = 9; i > nHighScoreIndex; --i)
+            for (int i = GameRepository.TOTAL_HIGH_SCORES - 1; i > nHighScoreIndex; --i)
             {
                 mhsHighScores[i] = mhsHighScores[i - 1];
             }

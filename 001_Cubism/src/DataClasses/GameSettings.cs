@@ -8,8 +8,8 @@ namespace Cubism.DataClasses
         /// Equal to KEYBOARD_SPEED_DEFAULT, so with no saved settings the speed menu shows
         /// "Default"..
         /// </summary>
-        public static float KEYBOARD_SPEED = 50;
-        public static float MOUSE_SPEED = 0.1f;
+        public static float KEYBOARD_SPEED = GameSettingsDefs.KEYBOARD_SPEED_DEFAULT;
+        public static float MOUSE_SPEED = GameSettingsDefs.MOUSE_SPEED_DEFAULT;
         public static bool IN_GAME_MUSIC = true;
     }
 }

@@ -16,7 +16,7 @@ namespace Cubism.HelperClasses
         {
             try
             {
-                HighScore[] hsHighScores = new HighScore[10];
+                HighScore[] hsHighScores = new HighScore[GameRepository.TOTAL_HIGH_SCORES];
 
                 string sFileName = FileManager.CurrentDirectory + "Data\\HighScores.dat";
 
@@ -32,7 +32,7 @@ namespace Cubism.HelperClasses
                     // Each of the 10 records is a length-prefixed string, a UInt64 score and an Int32
                     // level. A short or corrupt file drops into the catch and the whole table falls
                     // back to defaults, so 10 entries are always returned..
-                    for (int i = 0; i < 10; ++i)
+                    for (int i = 0; i < GameRepository.TOTAL_HIGH_SCORES; ++i)
                     {
                         hsHighScores[i] = new HighScore();
                         hsHighScores[i].sPlayerName = brHighScores.ReadString();
@@ -59,9 +59,9 @@ namespace Cubism.HelperClasses
         /// </summary>
         public HighScore[] GetDefaultHighScores()
         {
-            HighScore[] hsHighScores = new HighScore[10];
+            HighScore[] hsHighScores = new HighScore[GameRepository.TOTAL_HIGH_SCORES];
 
-            for (int i = 0; i < 10; ++i)
+            for (int i = 0; i < GameRepository.TOTAL_HIGH_SCORES; ++i)
             {
                 hsHighScores[i] = new HighScore();
 
@@ -86,7 +86,7 @@ namespace Cubism.HelperClasses
             BinaryWriter bwHighScores = new BinaryWriter(fsHighScores);
 
             // Expects at least 10 entries..
-            for (int i = 0; i < 10; ++i)
+            for (int i = 0; i < GameRepository.TOTAL_HIGH_SCORES; ++i)
             {
                 bwHighScores.Write(hsHighScores[i].sPlayerName);
                 bwHighScores.Write(hsHighScores[i].lScore);

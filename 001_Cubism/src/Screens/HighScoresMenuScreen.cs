@@ -27,7 +27,7 @@ namespace Cubism.Screens
 
 			// Eleven slots hold up to ten score lines plus the return option. GetHighScores must
 			// return at most ten entries.
-			mMenuOptionsArr = new string[11];
+			mMenuOptionsArr = new string[GameRepository.TOTAL_HIGH_SCORES + 1];
 
 			HighScore[] highScoreList = pMainCoordinator.GetHighScores();
 

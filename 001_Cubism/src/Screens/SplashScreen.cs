@@ -20,7 +20,7 @@ namespace Cubism.Screens
         public SplashScreen()
             : base("", "Cubism.Screens.SplashScreen")
         {
-            msprSplashBackground = SpriteManager.AddSprite("Graphics\\Splash.bmp");
+            msprSplashBackground = SpriteManager.AddSprite(GameRepository.SPLASHSCREEN_PIC);
 
             SharedFunctions.CameraToDefaultLocation();
             SharedFunctions.SetBackground(msprSplashBackground, true);
