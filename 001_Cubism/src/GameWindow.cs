@@ -79,9 +79,7 @@ namespace Cubism
             FileManager.RelativeDirectory = System.Windows.Forms.Application.StartupPath + "/";
             FileManager.CurrentDirectory = FileManager.StartupPath;
 
-            System.Drawing.Size screenSize = SystemInformation.PrimaryMonitorMaximizedWindowSize;
-
-            this.Size = new System.Drawing.Size(screenSize.Width, screenSize.Height);
+            this.Size = SystemInformation.PrimaryMonitorMaximizedWindowSize;
             
             MinimizeBox = true;
 

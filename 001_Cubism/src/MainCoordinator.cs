@@ -103,7 +103,7 @@ namespace Cubism
             // than built here..
             mscrCurrentScreen = ScreenManager.CurrentScreen;
 
-            ((Screen)mscrCurrentScreen).SetReferenceToMainCoordinator(this);
+            mscrCurrentScreen.SetReferenceToMainCoordinator(this);
 
             // Cached like the other screen fields so typed calls can be made on it..
             mscrMainMenuScreen = (MainMenuScreen)mscrCurrentScreen;
@@ -304,7 +304,7 @@ namespace Cubism
             // CurrentScreen now holds the new instance, so it is read back after the switch..
             mscrCurrentScreen = ScreenManager.CurrentScreen;
 
-            ((Screen)mscrCurrentScreen).SetReferenceToMainCoordinator(this);
+            mscrCurrentScreen.SetReferenceToMainCoordinator(this);
 
             // Callers use these typed fields right after SwitchScreen returns, so each one must be
             // set before returning..

@@ -27,7 +27,7 @@ namespace Cubism.HelperClasses
 		/// </summary>
 		public Hashtable FindColorChains(int pnBoardIndex, ref bool pbChainIncludesBombCubes)
 		{
-			Hashtable htbHashTable = new Hashtable();
+			Hashtable htChains = new Hashtable();
 			List<GameCube> lstChain;
 			GameCube cube;
 			int nKey;
@@ -81,9 +81,9 @@ namespace Cubism.HelperClasses
 								// The key is unique while the column is below COLS_PER_BOARD. Row
 								// 2, column 3 on 8 columns gives 19.
 								nKey = RowAndColToHashKey(cube.RowIndex, cube.ColIndex);
-								if (!htbHashTable.ContainsKey(nKey))
+								if (!htChains.ContainsKey(nKey))
 								{
-									htbHashTable.Add(nKey, cube);
+									htChains.Add(nKey, cube);
 								}
 
 							}
@@ -92,7 +92,7 @@ namespace Cubism.HelperClasses
 				}
 			}
 				
-			return htbHashTable;
+			return htChains;
 		}
 
 		/// <summary>

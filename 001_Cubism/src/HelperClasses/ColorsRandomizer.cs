@@ -34,7 +34,7 @@ namespace Cubism.HelperClasses
         public static ENColor GetRandomColor()
         {
             // Next's upper bound is exclusive, so the result runs from 0 to NUM_OF_COLORS - 1.
-            return (ENColor)mRandom.Next(0, (int)GameRepository.NUM_OF_COLORS);
+            return (ENColor)mRandom.Next(0, GameRepository.NUM_OF_COLORS);
         }
 
         public static ENColor GetRandomColorFromExisting()

@@ -6,8 +6,6 @@ using FlatRedBall.Input;
 using Cubism.DataClasses;
 using Cubism.HelperClasses;
 
-using XNA = System.Drawing;
-
 namespace Cubism.Screens
 {
 	internal class BaseMenuScreen : Screen
@@ -185,7 +183,7 @@ namespace Cubism.Screens
 				// Jumps from 90 to 270 degrees, skipping the half turn where the text faces away.
 				if ((mOptionTexts[pIndex].RotationY >= SharedFunctions.ConvertDegreesToRadians(90))
 					 && (mOptionTexts[pIndex].RotationY < SharedFunctions.ConvertDegreesToRadians(270)))
-						 mOptionTexts[pIndex].RotationY = (float)SharedFunctions.ConvertDegreesToRadians(270);
+						 mOptionTexts[pIndex].RotationY = SharedFunctions.ConvertDegreesToRadians(270);
 			}
 		}
 
@@ -230,7 +228,7 @@ namespace Cubism.Screens
 
 			if (!mAllLinesFitOnScreen)
 			{
-				int nInt = mOptionTexts.Length;
+				int nArrayCount = mOptionTexts.Length;
 
 				// The camera distance divided by 100 scales the camera's edge to the text's depth.
 				float MoveTextCorrectionElement =  Math.Abs((SpriteManager.Camera.Z - mOptionTexts[0].Z)/100) ;
@@ -239,7 +237,7 @@ namespace Cubism.Screens
 				// Moving to the first option restores the top layout instead of scrolling.
 				if (pNewOption <= 2) //if we're going to page 1, return the text to page 1 config
 				{
-					for (int i = 0; i < nInt; i++)
+					for (int i = 0; i < nArrayCount; i++)
 					{
 						mOptionTexts[i].Y = 14-(i*4);
 					}
@@ -249,7 +247,7 @@ namespace Cubism.Screens
 					// Moving down onto a line below the bottom edge shifts every line up one step.
 					if ((pPreviousOption < pNewOption)  && mOptionTexts[pNewOption].Y < ((-SpriteManager.Camera.YEdge)*MoveTextCorrectionElement)  )
 					{
-						for (int i = 0; i < nInt; i++)
+						for (int i = 0; i < nArrayCount; i++)
 						{
 							mOptionTexts[i].Y = mOptionTexts[i].Y + 4;
 						}
@@ -257,7 +255,7 @@ namespace Cubism.Screens
 					// Moving up onto a line above the top edge shifts every line down one step.
 					if ((pPreviousOption > pNewOption)  && mOptionTexts[pNewOption].Y > (SpriteManager.Camera.YEdge*MoveTextCorrectionElement) )
 					{
-						for (int i = 0; i < nInt; i++)
+						for (int i = 0; i < nArrayCount; i++)
 						{
 							mOptionTexts[i].Y = mOptionTexts[i].Y - 4;
 						}

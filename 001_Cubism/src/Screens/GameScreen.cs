@@ -530,10 +530,10 @@ namespace Cubism.Screens
 		{
 			if (!pbCancelledByUser)
 			{
-				HighScore r = new HighScore();
-				r.nLevel = LevelsManager.CurrentLevel + 1;
-				r.lScore = mScoreKeeper.Score;
-				mMainCoordinator.CheckHighScoreAndEndGame(r);
+				HighScore hsrHighScore = new HighScore();
+				hsrHighScore.nLevel = LevelsManager.CurrentLevel + 1;
+				hsrHighScore.lScore = mScoreKeeper.Score;
+				mMainCoordinator.CheckHighScoreAndEndGame(hsrHighScore);
 			}
 			else
 				mMainCoordinator.SaveGameProgress(mScoreKeeper.ScoreAtBeginningOfLevel, LevelsManager.CurrentLevel, true);

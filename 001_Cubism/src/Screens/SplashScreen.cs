@@ -25,7 +25,6 @@ namespace Cubism.Screens
             SharedFunctions.CameraToDefaultLocation();
             SharedFunctions.SetBackground(msprSplashBackground, true);
 
-            mtxtMainTitle = new Text();
             mtxtMainTitle = TextManager.AddText("CUBISM");
             mtxtMainTitle.Scale = 3.2f;
             mtxtMainTitle.Spacing = 3.2f;
@@ -36,7 +35,6 @@ namespace Cubism.Screens
             mtxtMainTitle.RotationYVelocity = 2;
             mtxtMainTitle.Red = mtxtMainTitle.Green = mtxtMainTitle.Blue = 0f;
 
-            mtxtSubTitle = new Text();
             mtxtSubTitle = TextManager.AddText("Created by: ObroNo");
             mtxtSubTitle.Scale = 1.3f;
             mtxtSubTitle.Spacing = 1.3f;
